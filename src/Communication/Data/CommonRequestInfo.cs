@@ -1,0 +1,35 @@
+using System;
+using System.Runtime.Serialization;
+using Newtonsoft.Json;
+
+namespace ZenroTor.Communication.Data
+{
+    [System.Serializable]
+    [DataContract]
+    class CommonRequestInfo
+    {
+        [DataMember(IsRequired = true)]
+        [JsonProperty(PropertyName = "appId")]
+        public string AppId { get; set; }
+
+        [DataMember(IsRequired = true)]
+        [JsonProperty(PropertyName = "method")]
+        public string Method { get; set; }
+
+        [DataMember(IsRequired = true)]
+        [JsonProperty(PropertyName = "signature")]
+        public string Signature { get; set; }
+
+        [DataMember(IsRequired = true)]
+        [JsonProperty(PropertyName = "timestamp")]
+        public string Timestamp { get; set; }
+
+        public CommonRequestInfo(string method1)
+        {
+            AppId = "APP_ID_PLACEHOLDER";
+      
+            Method = method1;
+            Timestamp = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+        } 
+    }
+}

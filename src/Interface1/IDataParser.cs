@@ -1,0 +1,7 @@
+namespace ZenroTor.Interface1
+{
+    internal interface IDataParser
+    {
+        object ParseResponseString(string responseString);
+    }
+}

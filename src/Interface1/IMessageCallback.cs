@@ -1,0 +1,7 @@
+namespace ZenroTor.Interface1
+{
+    public interface IMessageCallback
+    {
+        void PostMessageString(string message);
+    }
+}

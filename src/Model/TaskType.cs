@@ -1,0 +1,11 @@
+namespace ZenroTor.Model
+{
+    internal enum TaskType
+    {
+        TaskTypeLogin,
+        TaskUpload,
+        TaskGet,
+        TaskPost,
+        TaskDownLoad
+    }
+}
