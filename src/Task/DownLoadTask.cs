@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
-using ZenroTor.Common;
 using ZenroTor.Interface1;
 using ZenroTor.Model;
 using System.Net;

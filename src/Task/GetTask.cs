@@ -1,5 +1,4 @@
 using System.Threading;
-using ZenroTor.Common;
 using ZenroTor.Communication;
 using ZenroTor.Interface1;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using ZenroTor.Common;
 using ZenroTor.Communication;
 using ZenroTor.Communication.Data;
 using ZenroTor.Communication.DataParser;
