@@ -78,7 +78,12 @@ namespace ZenroTor
 
         public bool DoPost(object dataInfo)
         { 
-
+            ITask task = TaskFactory.CreateTask(TaskType.TaskPost);
+            if (task != null)
+            {
+                task.SetCallback(_callback);
+                return (string)task.Execute(dataInfo) != "";
+            }
             return false;
         }
 
