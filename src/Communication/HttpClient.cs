@@ -17,7 +17,7 @@ namespace ZenroTor.Communication
                 HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
                 req.Method = "POST";
                 req.ContentType = "application/x-www-form-urlencoded";
-                req.ContentLength = Encoding.UTF8.GetByteCount(postDataStr);
+                req.ContentLength = Encoding.GetEncoding("gb2312").GetByteCount(postDataStr);
                 req.CookieContainer = _cookie;
 
                 req.Headers.Add("Platform", "pc");

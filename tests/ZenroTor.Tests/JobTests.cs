@@ -37,11 +37,11 @@ namespace ZenroTor.Tests
         [Fact]
         public void Login_signs_in_with_an_encrypted_password_and_shows_a_refusal()
         {
-            object[] answer = CheckLogin("zhangsan", "secret");
+            object[] answer = CheckLogin("张三", "secret");
             Assert.True((bool)answer[0], (string)answer[2]);
             var result = (LoginDataInfo)answer[1];
             Assert.Matches("^[0-9a-f]{32}$", result.SID);
-            Assert.Equal("zhangsan", result.UserName);
+            Assert.Equal("张三", result.UserName);
             var request = JObject.Parse(_recorder.Messages.Single().Substring("request string:".Length));
             Assert.Equal("2", (string)request["userType"]);
             Assert.Equal("secret", Helper.GetAesDecryptPassword((string)request["userPwd"]));
