@@ -44,7 +44,7 @@ class Handler(BaseHTTPRequestHandler):
     def login(self, body):
         # HttpClient.DoPost writes the request in gb2312, of which ASCII is a part.
         request = json.loads(body.decode("gb2312"))
-        user_name = request.get("userName") or ""
+        user_name = request.get("userName")
         if not user_name or not request.get("userPwd"):
             self.answer("1", "user name and password are required")
             return
