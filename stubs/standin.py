@@ -1,7 +1,7 @@
 #!/usr/bin/env python3
 """Stand-in for the library's outside servers, on 127.0.0.1 (reached through http_proxy):
 - the sign-in server (POST .../auth/uweb/login): a plain stand-in that signs in any
-  non-empty user name and password with a new random sid;
+  non-empty user name and encrypted password with a new random sid;
 - the usage-statistics server (POST .../stats/drive-work-shop/report): a small working
   replacement that appends each JSON report as a line to FOLDER/reports.jsonl;
 - any web server (GET): serves the files of FOLDER by the URL's path.
@@ -10,6 +10,7 @@ Usage: python3 stubs/standin.py PORT FOLDER
 import json
 import mimetypes
 import os
+import re
 import secrets
 import sys
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
@@ -47,6 +48,9 @@ class Handler(BaseHTTPRequestHandler):
         user_name = request.get("userName")
         if not user_name or not request.get("userPwd"):
             self.answer("1", "user name and password are required")
+            return
+        if not re.fullmatch("([0-9A-F]{32})+", request["userPwd"]):
+            self.answer("1", "the password must come AES-encrypted, in hex")
             return
         data = dict(sid=secrets.token_hex(16), userId=user_name, userName=user_name, name=user_name,
                     mobile="", platform="pc", app_version="0.9.0")

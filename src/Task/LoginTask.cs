@@ -1,5 +1,7 @@
 using System;
 using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using ZenroTor.Communication;
 using ZenroTor.Communication.Data;
 using ZenroTor.Communication.DataParser;
@@ -113,7 +115,9 @@ namespace ZenroTor.Task
             string postData = Helper.SerializeToJsonString(objectRequest);
             if (_callback != null)
             {
-                string request= string.Format("request string:{0}", postData);
+                JObject shownRequest = JObject.Parse(postData);
+                shownRequest["userPwd"] = "******";
+                string request= string.Format("request string:{0}", shownRequest.ToString(Formatting.None));
                 _callback.PostMessageString(request);
             }
 

@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using Xunit;
 using ZenroTor.Model;
 using ZenroTor.Task;
-using ZenroTor.Utility;
 
 namespace ZenroTor.Tests
 {
@@ -44,7 +43,7 @@ namespace ZenroTor.Tests
             Assert.Equal("张三", result.UserName);
             var request = JObject.Parse(_recorder.Messages.Single().Substring("request string:".Length));
             Assert.Equal("2", (string)request["userType"]);
-            Assert.Equal("secret", Helper.GetAesDecryptPassword((string)request["userPwd"]));
+            Assert.Equal("******", (string)request["userPwd"]);
 
             answer = CheckLogin("", "secret");
             Assert.False((bool)answer[0]);
