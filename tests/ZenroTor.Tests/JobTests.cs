@@ -36,7 +36,9 @@ namespace ZenroTor.Tests
         [Fact]
         public void Login_signs_in_with_an_encrypted_password_and_shows_a_refusal()
         {
+            DateTime before = DateTime.Now.AddSeconds(-1);
             object[] answer = CheckLogin("张三", "secret");
+            DateTime after = DateTime.Now;
             Assert.True((bool)answer[0], (string)answer[2]);
             var result = (LoginDataInfo)answer[1];
             Assert.Matches("^[0-9a-f]{32}$", result.SID);
@@ -44,6 +46,8 @@ namespace ZenroTor.Tests
             var request = JObject.Parse(_recorder.Messages.Single().Substring("request string:".Length));
             Assert.Equal("2", (string)request["userType"]);
             Assert.Equal("******", (string)request["userPwd"]);
+            DateTime timestamp = DateTime.ParseExact((string)request["timestamp"], "yyyy-MM-dd HH:mm:ss", null);
+            Assert.InRange(timestamp, before, after);
 
             answer = CheckLogin("", "secret");
             Assert.False((bool)answer[0]);

@@ -29,7 +29,7 @@ namespace ZenroTor.Communication.Data
             AppId = "APP_ID_PLACEHOLDER";
       
             Method = method1;
-            Timestamp = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+            Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
         } 
     }
 }
