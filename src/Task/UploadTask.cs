@@ -44,9 +44,7 @@ namespace ZenroTor.Task
             }
 
             string errorMessage;
-            CheckLoginDataInfo(uploadDataInfo, out errorMessage);
-
-            return true;
+            return CheckLoginDataInfo(uploadDataInfo, out errorMessage);
         }
 
         private bool CheckLoginDataInfo(UploadDataInfo uploadDataInfo, out string errorMessage)
@@ -79,6 +77,10 @@ namespace ZenroTor.Task
                         if (res.IsErrorResponse())
                         {
                             errorMessage = res.ErrMsg;
+                        }
+                        else
+                        {
+                            flag = true;
                         }
                     }
                 }

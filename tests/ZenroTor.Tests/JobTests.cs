@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using ZenroTor.Model;
@@ -64,6 +65,17 @@ namespace ZenroTor.Tests
             Assert.Equal("open", (string)report["function_point"]);
 
             Assert.False(_fenleZo.Upload(null));
+
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
+            try
+            {
+                Assert.False(_fenleZo.Upload(new UploadDataInfo { user_id = "u1", function_point = "open" }));
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = proxy;
+            }
         }
 
         [Fact]
