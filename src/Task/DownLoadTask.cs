@@ -45,13 +45,14 @@ namespace ZenroTor.Task
             string savePath = downloadDataInfo.OutputFolder+ "." + fileType;
             FileStream fileStream = new FileStream(savePath, FileMode.Create);
             receivedLength = 0;
+            WebResponse webResponse = null;
             try
             {
                 HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
 
                 if (receivedLength > 0)   //已存在的大小  
                     httpWebRequest.AddRange((int)receivedLength);
-                WebResponse webResponse = httpWebRequest.GetResponse();
+                webResponse = httpWebRequest.GetResponse();
                 Stream responseStream = webResponse.GetResponseStream();
                 byte[] buffer = new byte[5120];
                 //文件流大小计数器
@@ -80,6 +81,8 @@ namespace ZenroTor.Task
             {
                 _callback.PostDownLoadCompleted(false);
                 fileStream.Close();
+                if (webResponse != null)
+                    webResponse.Close();
             }
 
             return "";
