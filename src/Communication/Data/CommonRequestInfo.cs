@@ -24,11 +24,11 @@ namespace ZenroTor.Communication.Data
         [JsonProperty(PropertyName = "timestamp")]
         public string Timestamp { get; set; }
 
-        public CommonRequestInfo(string method1)
+        public CommonRequestInfo(string method)
         {
             AppId = "APP_ID_PLACEHOLDER";
       
-            Method = method1;
+            Method = method;
             Timestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
         } 
     }

@@ -13,13 +13,13 @@ namespace ZenroTor.Communication.Data
     class LoginRequestInfo
         : CommonRequestInfo
     {
-        public LoginRequestInfo(string userName1, string password1, string userType1)
+        public LoginRequestInfo(string userName, string password, string userType)
             : base("LoginSystem")
         {
-            UserName = userName1;
-            UserPwd = Helper.GetAesEncryptPassword(password1);
+            UserName = userName;
+            UserPwd = Helper.GetAesEncryptPassword(password);
 
-            UserType = userType1;
+            UserType = userType;
 
             //Get signature
             Signature = GetSignature();
