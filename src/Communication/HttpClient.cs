@@ -26,9 +26,9 @@ namespace ZenroTor.Communication
                 req.Headers.Add("Model", "Dell");
 
                 Stream requestStream = req.GetRequestStream();
-                StreamWriter requesetWriter = new StreamWriter(requestStream, Encoding.GetEncoding("gb2312"));
-                requesetWriter.Write(postDataStr);
-                requesetWriter.Close();
+                StreamWriter requestWriter = new StreamWriter(requestStream, Encoding.GetEncoding("gb2312"));
+                requestWriter.Write(postDataStr);
+                requestWriter.Close();
 
                 HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
 
@@ -69,9 +69,9 @@ namespace ZenroTor.Communication
 
                 req.CookieContainer = _cookie;
 
-                using (StreamWriter requesetWriter = new StreamWriter(req.GetRequestStream()))
+                using (StreamWriter requestWriter = new StreamWriter(req.GetRequestStream()))
                 {
-                    requesetWriter.Write(postDataStr);
+                    requestWriter.Write(postDataStr);
                 }
                   
                 HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
