@@ -19,14 +19,13 @@ namespace ZenroTor.Utility
     {
         private static byte[] HexStringToByteArray(string text)
         {
-            var t = text;
-            t = t.Replace(" ", "");
-            int nLen = t.Length;
+            string hex = text.Replace(" ", "");
+            int nLen = hex.Length;
 
             var nArray = new byte[nLen / 2];
             for (int i = 0; i < nLen; i += 2)
             {
-                nArray[i / 2] = Convert.ToByte(t.Substring(i, 2), 16);
+                nArray[i / 2] = Convert.ToByte(hex.Substring(i, 2), 16);
             }
 
             return nArray;
@@ -53,9 +52,9 @@ namespace ZenroTor.Utility
 
             try
             {
-                byte[] t = Encoding.Default.GetBytes(text);
-                byte[] res = md5.ComputeHash(t);
-                return res.Aggregate((string)null, (string current, byte t1) => current + t1.ToString("x2"));
+                byte[] textBytes = Encoding.Default.GetBytes(text);
+                byte[] hash = md5.ComputeHash(textBytes);
+                return hash.Aggregate(string.Empty, (current, b) => current + b.ToString("x2"));
             }
             catch (Exception e)
             {
@@ -70,30 +69,30 @@ namespace ZenroTor.Utility
         {
             try
             {
-                var t = Encoding.UTF8.GetBytes(text);
-                var k = Encoding.UTF8.GetBytes(key);
-                var k1 = new byte[16];
+                var textBytes = Encoding.UTF8.GetBytes(text);
+                var keyBytes = Encoding.UTF8.GetBytes(key);
+                var aesKey = new byte[16];
 
-                int len = k.Length;
+                int len = keyBytes.Length;
                 if (len > 16)
                 {
                     len = 16;
                 }
 
-                Array.Copy(k, k1, len);
-                var r = new RijndaelManaged()
+                Array.Copy(keyBytes, aesKey, len);
+                var rijndael = new RijndaelManaged()
                 {
                     Mode = CipherMode.CBC,
                     Padding = PaddingMode.PKCS7,
                     KeySize = 128,
                     BlockSize = 128,
-                    Key = k1,
-                    IV = k1
+                    Key = aesKey,
+                    IV = aesKey
                 };
 
-                var cTransform = r.CreateEncryptor();
+                var cTransform = rijndael.CreateEncryptor();
 
-                byte[] res = cTransform.TransformFinalBlock(t, 0, t.Length);
+                byte[] res = cTransform.TransformFinalBlock(textBytes, 0, textBytes.Length);
 
                 return ByteArrayToHexString(res);
             }
@@ -117,29 +116,29 @@ namespace ZenroTor.Utility
         {
             try
             {
-                var t = HexStringToByteArray(text);
-                var t1 = Encoding.UTF8.GetBytes(key);
-                var t2 = new byte[16];
+                var cipherBytes = HexStringToByteArray(text);
+                var keyBytes = Encoding.UTF8.GetBytes(key);
+                var aesKey = new byte[16];
 
-                Array.Copy(t1, t2, t2.Length);
-                var t3 = new MemoryStream(t);
-                var t4 = new RijndaelManaged()
+                Array.Copy(keyBytes, aesKey, aesKey.Length);
+                var cipherStream = new MemoryStream(cipherBytes);
+                var rijndael = new RijndaelManaged()
                 {
                     Mode = CipherMode.CBC,
                     Padding = PaddingMode.PKCS7,
                     KeySize = 128,
                     BlockSize = 128,
-                    Key = t2,
-                    IV = t2
+                    Key = aesKey,
+                    IV = aesKey
                 };
 
-                var t5 = new CryptoStream(t3, t4.CreateDecryptor(), CryptoStreamMode.Read);
-                var t6 = new byte[t.Length + 32];
-                int i1 = t5.Read(t6, 0, t.Length + 32);
-                var t7 = new byte[i1];
+                var cryptoStream = new CryptoStream(cipherStream, rijndael.CreateDecryptor(), CryptoStreamMode.Read);
+                var buffer = new byte[cipherBytes.Length + 32];
+                int length = cryptoStream.Read(buffer, 0, cipherBytes.Length + 32);
+                var plainBytes = new byte[length];
 
-                Array.Copy(t6, 0, t7, 0, i1);
-                return Encoding.UTF8.GetString(t7);
+                Array.Copy(buffer, 0, plainBytes, 0, length);
+                return Encoding.UTF8.GetString(plainBytes);
             }
             catch (Exception e)
             {
