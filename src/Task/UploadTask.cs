@@ -44,10 +44,10 @@ namespace ZenroTor.Task
             }
 
             string errorMessage;
-            return CheckLoginDataInfo(uploadDataInfo, out errorMessage);
+            return CheckUploadDataInfo(uploadDataInfo, out errorMessage);
         }
 
-        private bool CheckLoginDataInfo(UploadDataInfo uploadDataInfo, out string errorMessage)
+        private bool CheckUploadDataInfo(UploadDataInfo uploadDataInfo, out string errorMessage)
         {
             errorMessage = "";
             if (uploadDataInfo == null)
