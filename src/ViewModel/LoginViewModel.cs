@@ -36,12 +36,12 @@ namespace ZenroTor.ViewModel
         {
             get 
             {
-                return (_userType == UserType.UserTypeADDomain); ;
+                return (_userType == UserType.UserTypeADDomain);
             }
             set
             {
-                bool userType = _userType == UserType.UserTypeADDomain;
-                if (userType == value)
+                bool isADDomain = _userType == UserType.UserTypeADDomain;
+                if (isADDomain == value)
                 {
                     return;
                 }
@@ -57,12 +57,12 @@ namespace ZenroTor.ViewModel
         {
             get
             {
-                return (_userType == UserType.UserTypePlatform); ;
+                return (_userType == UserType.UserTypePlatform);
             }
             set
             {
-                bool userType = _userType == UserType.UserTypePlatform;
-                if (userType == value)
+                bool isPlatform = _userType == UserType.UserTypePlatform;
+                if (isPlatform == value)
                 {
                     return;
                 }
