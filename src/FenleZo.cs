@@ -9,10 +9,10 @@ namespace ZenroTor
     /// </summary>
     public class FenleZo
     {
-        #region Fileds
+        #region Fields
         private IMessageCallback _callback;
 
-        #endregion //Fileds
+        #endregion //Fields
         #region Ctors
 
         public FenleZo(IMessageCallback callback)

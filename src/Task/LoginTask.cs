@@ -41,7 +41,7 @@ namespace ZenroTor.Task
 
         #endregion
 
-        #region Private Member
+        #region Private Method
 
         private LoginDataInfo Login()
         {

@@ -33,7 +33,7 @@ namespace ZenroTor.Task
 
         #endregion
 
-        #region Private Member
+        #region Private Method
 
         private bool Upload(object parameter)
         {
