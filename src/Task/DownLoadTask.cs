@@ -44,7 +44,6 @@ namespace ZenroTor.Task
 
             string savePath = downloadDataInfo.OutputFolder+ "." + fileType;
             FileStream fileStream = new FileStream(savePath, FileMode.Create);
-            receivedLength = 0;
             WebResponse webResponse = null;
             try
             {
