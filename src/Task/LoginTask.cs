@@ -126,7 +126,7 @@ namespace ZenroTor.Task
 
 
             string responseString;
-            if (httpClient.DoPost("http://auth.example:8001/auth/uweb/login", postData, out responseString))
+            if (httpClient.DoPost(Constants.HttpUrl, postData, out responseString))
             {
                 //parse web server 
                 IDataParser dataParser = DataParserFactory.CreateDataParser(DataParserType.DataParserTypeLogin);
